@@ -1,0 +1,4 @@
+public enum DeathReason
+{
+    LG_KILL, VILLAGER_KILL,WITCH_KILL, INCOUPLE_KILL, HUNTER_KILL, NONE
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using System.Collections;
+
+public interface GUIAnimate {
+    IEnumerator StepByStepAnimation();
+}

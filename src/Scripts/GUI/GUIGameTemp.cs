@@ -1,0 +1,3 @@
+public interface GUIGameTemp : GUIGame {
+    bool IsDone();
+}

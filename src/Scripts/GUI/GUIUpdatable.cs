@@ -1,0 +1,5 @@
+using UnityEngine;
+public interface GUIUpdatable
+{
+    void UpdateGUI(GameObject gameInst);
+}

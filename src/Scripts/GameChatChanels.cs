@@ -1,0 +1,4 @@
+public enum GameChatChanels
+{
+    SPECTATORS, LOUPGAROUS, VILLAGEOIS
+}

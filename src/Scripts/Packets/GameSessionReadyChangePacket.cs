@@ -1,0 +1,27 @@
+using System.IO;
+
+public class GameSessionReadyChangePacket : Packet
+{
+    public bool Ready { get; private set; }
+
+    public GameSessionReadyChangePacket() { }
+    public GameSessionReadyChangePacket(bool ready)
+    {
+        Ready = ready;
+    }
+
+    public byte GetPacketID()
+    {
+        return 6;
+    }
+
+    public void WriteOnStream(BinaryWriter writer)
+    {
+        writer.Write(Ready);
+    }
+
+    public void ReadFromStream(BinaryReader reader)
+    {
+        Ready = reader.ReadBoolean();
+    }
+}

@@ -1,0 +1,27 @@
+using System.IO;
+
+public class GameSessionStateChangePacket : Packet
+{
+    public bool Playing { get; private set; }
+
+    public GameSessionStateChangePacket() { }
+    public GameSessionStateChangePacket(bool playing)
+    {
+        Playing = playing;
+    }
+
+    public byte GetPacketID()
+    {
+        return 7;
+    }
+
+    public void ReadFromStream(BinaryReader reader)
+    {
+        Playing = reader.ReadBoolean();
+    }
+
+    public void WriteOnStream(BinaryWriter writer)
+    {
+        writer.Write(Playing);
+    }
+}

@@ -1,0 +1,27 @@
+using System.IO;
+
+public class GameSessionTimerUpdatePacket : Packet
+{
+    public float Timer { get; private set; }
+
+    public GameSessionTimerUpdatePacket() { }
+    public GameSessionTimerUpdatePacket(float timer)
+    {
+        Timer = timer;
+    }
+
+    public byte GetPacketID()
+    {
+        return 14;
+    }
+
+    public void ReadFromStream(BinaryReader reader)
+    {
+        Timer = reader.ReadSingle();
+    }
+
+    public void WriteOnStream(BinaryWriter writer)
+    {
+        writer.Write(Timer);
+    }
+}

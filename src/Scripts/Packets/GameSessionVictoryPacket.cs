@@ -1,0 +1,27 @@
+using System.IO;
+
+public class GameSessionVictoryPacket : Packet {
+
+    public string Message { get; private set; }
+
+    public GameSessionVictoryPacket() { }
+    public GameSessionVictoryPacket(string message)
+    {
+        Message = message;
+    }
+
+    public byte GetPacketID()
+    {
+        return 17;
+    }
+
+    public void ReadFromStream(BinaryReader reader)
+    {
+        Message = reader.ReadString();
+    }
+
+    public void WriteOnStream(BinaryWriter writer)
+    {
+        writer.Write(Message);
+    }
+}

@@ -1,0 +1,7 @@
+using System.IO;
+
+public interface Packet {
+    void WriteOnStream(BinaryWriter writer);
+    void ReadFromStream(BinaryReader reader);
+    byte GetPacketID();
+}
