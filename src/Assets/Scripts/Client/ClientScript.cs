@@ -61,7 +61,7 @@ public class ClientScript : MonoBehaviour
                             {
                                 ConflictingVersionPacket packet = (ConflictingVersionPacket)message;
                                 gameObject.SendMessage("LG_GUI_SetGUI", new GUIGameErreurVersion(packet.ServerVersion, packet.Telechargement));
-                                gameObject.SendMessage("LG_RaiseError");
+                                gameObject.SendMessage("LG_Game_RaiseError");
 
                                 manager.SendPacket(new DeconnexionPacket());
 

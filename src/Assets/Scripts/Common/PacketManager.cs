@@ -64,6 +64,12 @@ public interface Packet
     void ReadFromStream(BinaryReader reader);
     void WriteOnStream(BinaryWriter writer);
 }
+
+//Client answers that the game session waits for in a phase
+
+public interface GameSessionResponsePacket : Packet
+{
+}
 public abstract class PacketManager
 {
     //Registers the packet types this side can receive

@@ -9,18 +9,18 @@ public class LGDeck{
 	{
 		LGDeck.Textures = new Dictionary<Role, Texture2D>();
 		LGDeck.Textures.Add(Role.CUPIDON, Resources.Load<Texture2D>("Textures/Cupidon"));
-		LGDeck.Textures.Add(Role.VOYANTE, Resources.Load<Texture2D>("Textures/Voyante"));
-		LGDeck.Textures.Add(Role.SORCIERE, Resources.Load<Texture2D>("Textures/Sorciere"));
-		LGDeck.Textures.Add(Role.VOLEUR, Resources.Load<Texture2D>("Textures/Voleur"));
-		LGDeck.Textures.Add(Role.VILLAGEOIS, Resources.Load<Texture2D>("Textures/Villageoi"));
-		LGDeck.Textures.Add(Role.LOUP_GAROU, Resources.Load<Texture2D>("Textures/LoupGarou"));
+		LGDeck.Textures.Add(Role.FORTUNETELLER, Resources.Load<Texture2D>("Textures/Voyante"));
+		LGDeck.Textures.Add(Role.WITCH, Resources.Load<Texture2D>("Textures/Sorciere"));
+		LGDeck.Textures.Add(Role.THIEF, Resources.Load<Texture2D>("Textures/Voleur"));
+		LGDeck.Textures.Add(Role.VILLAGER, Resources.Load<Texture2D>("Textures/Villageoi"));
+		LGDeck.Textures.Add(Role.WEREWOLF, Resources.Load<Texture2D>("Textures/LoupGarou"));
 
 		LGDeck.Names = new Dictionary<Role, string>();
 		LGDeck.Names.Add(Role.CUPIDON, "Cupidon");
-		LGDeck.Names.Add(Role.VOYANTE, "La voyante");
-		LGDeck.Names.Add(Role.SORCIERE, "La sorcière");
-		LGDeck.Names.Add(Role.VOLEUR, "Le voleur");
-		LGDeck.Names.Add(Role.VILLAGEOIS, "Un villageoi");
-		LGDeck.Names.Add(Role.LOUP_GAROU, "Un loup-garou");
+		LGDeck.Names.Add(Role.FORTUNETELLER, "La voyante");
+		LGDeck.Names.Add(Role.WITCH, "La sorcière");
+		LGDeck.Names.Add(Role.THIEF, "Le voleur");
+		LGDeck.Names.Add(Role.VILLAGER, "Un villageoi");
+		LGDeck.Names.Add(Role.WEREWOLF, "Un loup-garou");
 	}
 }

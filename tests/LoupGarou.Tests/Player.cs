@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// One player, as the start program builds it: the scene's Menu object, then the Game object that it makes.
+// Clicks and typing are aimed at that player's screen, so that several players share one process.
+public class Player
+{
+    private static int nextPort = 30600;
+
+    public GameObject Menu { get; private set; }
+    public GameObject Game { get; private set; }
+
+    public Player()
+    {
+        Menu = new GameObject("Menu") { tag = "Menu" };
+        Menu.AddComponent<MenuGUIScript>();
+        Frame();
+    }
+
+    // Every test starts with an empty scene.
+    public static void NewScene()
+    {
+        PlayerLoop.Clear();
+        Application.version = "1.0";
+    }
+
+    public static string NewPort() { return (nextPort++).ToString(); }
+
+    public static void Frame()
+    {
+        PlayerLoop.RunFrame();
+        Thread.Sleep(2);
+    }
+
+    public static bool Until(Func<bool> condition, double seconds = 20)
+    {
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        while (!condition())
+        {
+            if (DateTime.Now > end) return false;
+            Frame();
+        }
+        return true;
+    }
+
+    public static void Wait(double seconds) { Until(() => false, seconds); }
+
+    private GameObject Shown { get { return Menu.activeSelf || Game == null ? Menu : Game; } }
+
+    public List<Drawn> Screen { get { return GUI.Screen.Where(d => d.Owner == Shown).ToList(); } }
+
+    public bool Shows(string text) { return Screen.Any(d => d.Text.Contains(text)); }
+
+    public void WaitFor(string text, double seconds = 20)
+    {
+        Assert.True(Until(() => Shows(text), seconds), "'" + text + "' not shown:\n" + string.Join("\n", Screen.Select(d => d.Kind + " " + d.Text)));
+    }
+
+    public void Click(string text) { Aim(() => GUI.Click(text, Shown), text); }
+
+    // Clicks the button drawn just before this label (the deck's cards have no text).
+    public void ClickBefore(string label)
+    {
+        Aim(() =>
+        {
+            List<Drawn> screen = Screen;
+            int at = screen.FindIndex(d => d.Text == label);
+            GUI.Click(at > 0 && screen[at - 1].Kind == "button" ? screen.Take(at).Count(d => d.Kind == "button") : 0, Shown);
+        }, label);
+    }
+
+    public void Type(int field, string text)
+    {
+        Aim(() => GUI.Type(field, text, Shown), "field " + field);
+    }
+
+    private void Aim(Action aim, string what)
+    {
+        List<GameObject> before = PlayerLoop.Objects.ToList();
+        bool hit = Until(() =>
+        {
+            aim();
+            Frame();
+            return GUI.Hit;
+        });
+        Assert.True(hit, what + " not found:\n" + string.Join("\n", Screen.Select(d => d.Kind + " " + d.Text)));
+        GameObject made = PlayerLoop.Objects.FirstOrDefault(o => o.name == "Game" && !before.Contains(o));
+        if (made != null) Game = made;
+    }
+
+    public void Host(string port, string password = "")
+    {
+        Click("Heberger");
+        Type(2, port);
+        Type(3, password);
+        Click("Heberger");
+    }
+
+    public void Join(string port)
+    {
+        Click("Rejoindre");
+        Type(2, port);
+        Click("Rejoindre");
+    }
+
+    public void Login(string pseudo, string password = null)
+    {
+        WaitFor("Pseudo");
+        Type(1, pseudo);
+        if (password != null) Type(2, password);
+        Click("Rejoindre");
+    }
+}
