@@ -1,5 +1,5 @@
 // Stand-in for Unity's immediate-mode GUI (not a renderer): it records the text of what each OnGUI draws,
-// in order, and answers the clicks and the typing that the host aims at a button or a text field.
+// and the name of each image, in order, and answers the clicks and the typing that the host aims at a button or a text field.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -38,7 +38,7 @@ namespace UnityEngine
     public class Drawn
     {
         public GameObject Owner;
-        public string Kind; // box, label, button, field
+        public string Kind; // box, label, button, field, image
         public string Text;
     }
 
@@ -120,7 +120,7 @@ namespace UnityEngine
         public static void EndScrollView() { }
         public static void BeginGroup(Rect position) { }
         public static void EndGroup() { }
-        public static void DrawTexture(Rect position, Texture image) { }
-        public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords, bool alphaBlend) { }
+        public static void DrawTexture(Rect position, Texture image) { Draw("image", image == null ? null : image.name); }
+        public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords, bool alphaBlend) { DrawTexture(position, image); }
     }
 }

@@ -112,7 +112,8 @@ public static class Program
             if (drawn.Kind == "box") Console.WriteLine("== " + drawn.Text);
             else if (drawn.Kind == "label") Console.WriteLine("   " + drawn.Text);
             else if (drawn.Kind == "button") Console.WriteLine("#" + ++buttons + " [" + drawn.Text + "]");
-            else Console.WriteLine("field " + ++fields + ": " + drawn.Text);
+            else if (drawn.Kind == "field") Console.WriteLine("field " + ++fields + ": " + drawn.Text);
+            else Console.WriteLine("(image " + drawn.Text + ")");
         }
     }
 }

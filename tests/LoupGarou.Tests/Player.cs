@@ -13,8 +13,13 @@ public class Player
 {
     private static int nextPort = 30600;
 
+    private static readonly string[] pseudos = { "Alice", "Bernard", "Chloe", "Damien", "Emile", "Fanny" };
+
     public GameObject Menu { get; private set; }
     public GameObject Game { get; private set; }
+    public string Pseudo { get; private set; }
+    public string Card { get; private set; }
+    public string Port { get; private set; }
 
     public Player()
     {
@@ -64,14 +69,15 @@ public class Player
 
     public void Click(string text) { Aim(() => GUI.Click(text, Shown), text); }
 
-    // Clicks the button drawn just before this label (the deck's cards have no text).
+    // Clicks the button drawn just before this label and its image (the deck's cards have no text).
     public void ClickBefore(string label)
     {
         Aim(() =>
         {
             List<Drawn> screen = Screen;
             int at = screen.FindIndex(d => d.Text == label);
-            GUI.Click(at > 0 && screen[at - 1].Kind == "button" ? screen.Take(at).Count(d => d.Kind == "button") : 0, Shown);
+            at = at > 0 ? screen.FindLastIndex(at - 1, d => d.Kind != "image") : -1;
+            GUI.Click(at >= 0 && screen[at].Kind == "button" ? screen.Take(at + 1).Count(d => d.Kind == "button") : 0, Shown);
         }, label);
     }
 
@@ -83,6 +89,7 @@ public class Player
     private void Aim(Action aim, string what)
     {
         List<GameObject> before = PlayerLoop.Objects.ToList();
+        Frame();
         bool hit = Until(() =>
         {
             aim();
@@ -96,6 +103,7 @@ public class Player
 
     public void Host(string port, string password = "")
     {
+        Port = port;
         Click("Heberger");
         Type(2, port);
         Type(3, password);
@@ -104,13 +112,42 @@ public class Player
 
     public void Join(string port)
     {
+        Port = port;
         Click("Rejoindre");
         Type(2, port);
         Click("Rejoindre");
     }
 
+    // The host and a guest a card logged in, the host's deck chosen (cards as the deck screen names them),
+    // each player's card seen on the start screen.
+    public static Player[] StartGame(params string[] deck)
+    {
+        string port = NewPort();
+        Player[] players = deck.Select(card => new Player()).ToArray();
+        for (int i = 0; i < players.Length; i++)
+        {
+            if (i == 0) players[i].Host(port);
+            else players[i].Join(port);
+            players[i].Login(pseudos[i]);
+            players[i].WaitFor(pseudos[i]);
+        }
+        players[0].WaitFor(players.Length + " / 6 (min)");
+        players[0].Click("Jouer");
+        foreach (string card in deck) players[0].ClickBefore(card);
+        players[0].Click("Valider");
+        foreach (Player player in players)
+        {
+            player.WaitFor("Je suis prêt");
+            player.Card = player.Screen.Last(d => d.Kind == "image").Text;
+        }
+        return players;
+    }
+
+    public static Player WithCard(Player[] players, string card) { return players.First(p => p.Card == card); }
+
     public void Login(string pseudo, string password = null)
     {
+        Pseudo = pseudo;
         WaitFor("Pseudo");
         Type(1, pseudo);
         if (password != null) Type(2, password);

@@ -55,6 +55,7 @@ public class ServeurScript : MonoBehaviour
         {
             remoteClient.SendMessage("LG_CloseServeur");
         }
+        tcpListener.Stop();
         Destroy(this);
     }
 }

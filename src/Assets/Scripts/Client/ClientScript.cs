@@ -300,6 +300,11 @@ public class ClientScript : MonoBehaviour
                                 ServerInfos.GameSessionWitchKillPotion = packet.KillPotion;
                                 ServerInfos.GameSessionWitchRevivePotion = packet.RevivePotion;
                             }
+                            else if (message is GameSessionPlayerDisconnectedPacket)
+                            {
+                                GameSessionPlayerDisconnectedPacket packet = (GameSessionPlayerDisconnectedPacket)message;
+                                ServerInfos.Messages.Add(packet.PlayerName + " a quitté la partie, c'était " + LGDeck.Names[packet.PlayerRole] + ".");
+                            }
                             else if (message is GameVoteVotersListPacket)
                             {
                                 GameVoteVotersListPacket packet = (GameVoteVotersListPacket)message;

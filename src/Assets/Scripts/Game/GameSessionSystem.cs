@@ -52,6 +52,7 @@ public class GameSessionSystem
 			deadPlayers = new Dictionary<RemotePlayer, DeathReason>();
             expectedResponses = new List<RemotePlayer>();
             responses = new List<GameSessionResponsePacket>();
+            couple = null;
             deck = MelangerCartes(deck);
 			AttribuerRoles(deck);
 
@@ -494,7 +495,7 @@ public class GameSessionSystem
                     RemotePlayer p = serverInstance.GetPlayer(killed2);
                     if (p != null)
                     {
-                        deadPlayers[p] = DeathReason.LG_KILL;
+                        deadPlayers[p] = DeathReason.VILLAGER_KILL;
                     }
                 }
                 break;
@@ -554,6 +555,7 @@ public class GameSessionSystem
             {
                 Role survivorRole = survivors[player];
                 survivors.Remove(player);
+                deadPlayers.Remove(player);
                 foreach (RemotePlayer p2 in survivors.Keys)
                 {
                     p2.SendPacket(new GameSessionPlayerDisconnectedPacket(player.Infos.Pseudo, survivorRole));

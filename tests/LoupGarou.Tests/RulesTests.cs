@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Receives what the server sends to one player.
+public class Inbox : MonoBehaviour
+{
+    public List<Packet> Packets = new List<Packet>();
+    void LG_SendPacket(Packet packet) { Packets.Add(packet); }
+}
+
+// The rules that the games rest on, through the server's own Server, GameSessionSystem and GameVoteSystem.
+public class RulesTests
+{
+    private readonly Server server = new Server(Guid.NewGuid(), "");
+    private readonly Dictionary<RemotePlayer, Inbox> inboxes = new Dictionary<RemotePlayer, Inbox>();
+
+    public RulesTests() { Player.NewScene(); }
+
+    private RemotePlayer[] Seat(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            GameObject remoteClient = new GameObject("RemoteClient");
+            RemotePlayer player = new RemotePlayer(remoteClient);
+            inboxes[player] = remoteClient.AddComponent<Inbox>();
+            player.Infos.Pseudo = "Joueur" + i;
+            server.ConnectPlayer(player);
+        }
+        return server.GetAllPlayers();
+    }
+
+    private List<T> Received<T>(RemotePlayer player) { return inboxes[player].Packets.OfType<T>().ToList(); }
+
+    private GamePhase[] Phases() { return Received<GameSessionPhasePacket>(server.GetAllPlayers()[0]).Select(p => p.Phase).ToArray(); }
+
+    private RemotePlayer[] WithRole(Role role)
+    {
+        return server.GetAllPlayers().Where(p => Received<GameSessionRolePacket>(p).Last(r => r.Role != Role.NONE).Role == role).ToArray();
+    }
+
+    private Dictionary<string, DeadInfos> LastDeaths() { return Received<GameSessionDeadSurvivorsPacket>(server.GetAllPlayers()[0]).Last().DeadSurvivors; }
+
+    // Starts a game with this deck, every player ready.
+    private void Start(params Role[] deck)
+    {
+        server.GameSession.StartPlayingState(deck);
+        Respond(p => new GameSessionStartResponsePacket());
+    }
+
+    private void Respond(Func<RemotePlayer, GameSessionResponsePacket> response, IEnumerable<RemotePlayer> who = null)
+    {
+        foreach (RemotePlayer player in who ?? server.GetAllPlayers())
+            server.GameSession.AddResponse(player, response(player));
+        server.GameSession.Update();
+    }
+
+    private void Vote(IEnumerable<RemotePlayer> voters, RemotePlayer target, RemotePlayer targetsChoice)
+    {
+        foreach (RemotePlayer voter in voters)
+            server.GameVote.SubmitBallot(voter, new GameVoteBallotPacket((voter == target ? targetsChoice : target).Infos.Pseudo));
+        server.GameSession.Update();
+    }
+
+    // All the survivors answer the deaths screen.
+    private void Ok(params RemotePlayer[] survivors) { Respond(p => new GameSessionDeadResponsePacket(), survivors); }
+
+    [Fact]
+    public void PhaseOrder_ThiefAndCupidonOnlyTheFirstNight()
+    {
+        RemotePlayer[] all = Seat(7);
+        Start(Role.THIEF, Role.CUPIDON, Role.FORTUNETELLER, Role.WEREWOLF, Role.VILLAGER, Role.VILLAGER, Role.VILLAGER);
+        RemotePlayer wolf = WithRole(Role.WEREWOLF)[0];
+        RemotePlayer[] villagers = WithRole(Role.VILLAGER);
+        Respond(p => new GameSessionThiefResponsePacket("personne"), WithRole(Role.THIEF));
+        Respond(p => new GameSessionCupidonResponsePacket("personne", "personne"), WithRole(Role.CUPIDON));
+        Respond(p => new GameSessionFortunetellerResponsePacket(wolf.Infos.Pseudo), WithRole(Role.FORTUNETELLER));
+        Vote(new[] { wolf }, villagers[0], null);
+        RemotePlayer[] alive = all.Where(p => p != villagers[0]).ToArray();
+        Ok(all);
+        Vote(alive, villagers[1], wolf);
+        Ok(alive);
+        Assert.Equal(new[] { GamePhase.START_PHASE, GamePhase.THIEF_PHASE, GamePhase.CUPIDON_PHASE, GamePhase.FORTUNETELLER_PHASE,
+            GamePhase.WEREWOLF_PHASE, GamePhase.DEAD_PHASE, GamePhase.VILLAGER_PHASE, GamePhase.VILLAGERDEAD_PHASE,
+            GamePhase.FORTUNETELLER_PHASE }, Phases());
+        Assert.Equal(DeathReason.VILLAGER_KILL, LastDeaths()[villagers[1].Infos.Pseudo].Reason);
+    }
+
+    [Fact]
+    public void Witch_BothPotionsUsed_NoWitchPhaseAfter()
+    {
+        RemotePlayer[] all = Seat(6);
+        Start(Role.WITCH, Role.WEREWOLF, Role.VILLAGER, Role.VILLAGER, Role.VILLAGER, Role.VILLAGER);
+        RemotePlayer witch = WithRole(Role.WITCH)[0], wolf = WithRole(Role.WEREWOLF)[0];
+        RemotePlayer[] villagers = WithRole(Role.VILLAGER);
+        Vote(new[] { wolf }, villagers[0], null);
+        Respond(p => new GameSessionWitchResponsePacket(villagers[1].Infos.Pseudo, villagers[0].Infos.Pseudo), new[] { witch });
+        Assert.Equal(new[] { villagers[1].Infos.Pseudo }, LastDeaths().Keys);
+        Ok(all);
+        RemotePlayer[] alive = all.Where(p => p != villagers[1]).ToArray();
+        Vote(alive, villagers[2], wolf);
+        Ok(alive);
+        Vote(new[] { wolf }, villagers[0], null);
+        Assert.Equal(new[] { GamePhase.WEREWOLF_PHASE, GamePhase.DEAD_PHASE }, Phases().Skip(6));
+    }
+
+    [Fact]
+    public void Witch_EachPotionOnceAGame()
+    {
+        RemotePlayer[] all = Seat(6);
+        Start(Role.WITCH, Role.WEREWOLF, Role.VILLAGER, Role.VILLAGER, Role.VILLAGER, Role.VILLAGER);
+        RemotePlayer witch = WithRole(Role.WITCH)[0], wolf = WithRole(Role.WEREWOLF)[0];
+        RemotePlayer[] villagers = WithRole(Role.VILLAGER);
+        Vote(new[] { wolf }, villagers[0], null);
+        Respond(p => new GameSessionWitchResponsePacket("", villagers[0].Infos.Pseudo), new[] { witch });
+        Assert.Empty(LastDeaths());
+        Ok(all);
+        Vote(all, villagers[1], wolf);
+        Ok(all);
+        Vote(new[] { wolf }, villagers[0], null);
+        GameSessionWitchPotionsPacket potions = Received<GameSessionWitchPotionsPacket>(witch).Last();
+        Assert.False(potions.RevivePotion);
+        Assert.True(potions.KillPotion);
+        Respond(p => new GameSessionWitchResponsePacket(villagers[2].Infos.Pseudo, villagers[0].Infos.Pseudo), new[] { witch });
+        Assert.Equal(new[] { villagers[0].Infos.Pseudo, villagers[2].Infos.Pseudo }, LastDeaths().Keys.OrderBy(k => k));
+    }
+
+    [Fact]
+    public void Victory_CoupleWins_LoversNotKeptForTheNextGame()
+    {
+        RemotePlayer[] all = Seat(3);
+        Start(Role.CUPIDON, Role.WEREWOLF, Role.VILLAGER);
+        RemotePlayer cupidon = WithRole(Role.CUPIDON)[0], wolf = WithRole(Role.WEREWOLF)[0], villager = WithRole(Role.VILLAGER)[0];
+        Respond(p => new GameSessionCupidonResponsePacket(wolf.Infos.Pseudo, villager.Infos.Pseudo), new[] { cupidon });
+        Vote(new[] { wolf }, cupidon, null);
+        Ok(all);
+        Assert.Equal("Le couple a gagné.", Received<GameSessionVictoryPacket>(cupidon).Last().Message);
+
+        Respond(p => new GameSessionEndResponsePacket());
+        Start(Role.WEREWOLF, Role.VILLAGER, Role.VILLAGER);
+        RemotePlayer newWolf = WithRole(Role.WEREWOLF)[0];
+        Vote(new[] { newWolf }, newWolf == villager ? wolf : villager, null);
+        Assert.Single(LastDeaths());
+    }
+
+    [Fact]
+    public void Victory_VillageWinsWhenTheLastWerewolfIsExecuted()
+    {
+        RemotePlayer[] all = Seat(4);
+        Start(Role.WEREWOLF, Role.VILLAGER, Role.VILLAGER, Role.VILLAGER);
+        RemotePlayer wolf = WithRole(Role.WEREWOLF)[0];
+        RemotePlayer[] villagers = WithRole(Role.VILLAGER);
+        Vote(new[] { wolf }, villagers[0], null);
+        Ok(all);
+        RemotePlayer[] alive = all.Where(p => p != villagers[0]).ToArray();
+        Vote(alive, wolf, villagers[1]);
+        Ok(alive);
+        Assert.Equal(GamePhase.END_PHASE, Phases().Last());
+        Assert.Equal("Les villageois ont gagnés.", Received<GameSessionVictoryPacket>(villagers[0]).Last().Message);
+    }
+
+    [Fact]
+    public void Vote_TieKillsNobody_ChangedAndWithdrawnBallots()
+    {
+        RemotePlayer[] all = Seat(3);
+        server.GameVote.StartVoting(all.ToList(), all.Select(p => p.Infos.Pseudo).ToList(), false);
+        server.GameVote.SubmitBallot(all[0], new GameVoteBallotPacket("Joueur1"));
+        server.GameVote.SubmitBallot(all[1], new GameVoteBallotPacket("Joueur0"));
+        server.GameVote.SubmitBallot(all[2], new GameVoteBallotPacket("Joueur2"));
+        Assert.False(server.GameVote.IsDone());
+        server.GameVote.SubmitBallot(all[2], new GameVoteBallotPacket("Joueur1"));
+        Assert.True(server.GameVote.IsDone());
+        server.GameVote.SubmitBallot(all[0], new GameVoteBallotPacket(""));
+        Assert.False(server.GameVote.IsDone());
+        Assert.Equal(new Dictionary<string, string> { ["Joueur1"] = "Joueur0", ["Joueur2"] = "Joueur1" }, Received<GameVoteSubmitListPacket>(all[0]).Last().Submits);
+        server.GameVote.SubmitBallot(all[0], new GameVoteBallotPacket("Joueur2"));
+        Assert.Equal("", server.GameVote.StopVoting());
+    }
+
+    [Fact]
+    public void Vote_VoterOrOptionTakenOut()
+    {
+        RemotePlayer[] all = Seat(3);
+        server.GameVote.StartVoting(all.ToList(), all.Select(p => p.Infos.Pseudo).ToList(), false);
+        server.GameVote.SubmitBallot(all[0], new GameVoteBallotPacket("Joueur2"));
+        server.GameVote.SubmitBallot(all[1], new GameVoteBallotPacket("Joueur0"));
+        server.DisconnectPlayer(all[2]);
+        Assert.Equal(new[] { "Joueur0", "Joueur1" }, Received<GameVoteOptionListPacket>(all[0]).Last().Options);
+        Assert.False(server.GameVote.IsDone());
+        server.GameVote.SubmitBallot(all[0], new GameVoteBallotPacket("Joueur2"));
+        server.GameVote.SubmitBallot(all[0], new GameVoteBallotPacket("Joueur1"));
+        Assert.False(server.GameVote.IsDone());
+        server.GameVote.SubmitBallot(all[1], new GameVoteBallotPacket("Joueur1"));
+        Assert.True(server.GameVote.IsDone());
+        Assert.Equal("Joueur1", server.GameVote.StopVoting());
+    }
+}
