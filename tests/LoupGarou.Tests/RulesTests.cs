@@ -196,4 +196,28 @@ public class RulesTests
         Assert.True(server.GameVote.IsDone());
         Assert.Equal("Joueur1", server.GameVote.StopVoting());
     }
+
+    [Fact]
+    public void Chat_WerewolvesAtNight_DeadToSpectators_NothingOnceDisconnected()
+    {
+        RemotePlayer[] all = Seat(5);
+        Start(Role.WEREWOLF, Role.WEREWOLF, Role.VILLAGER, Role.VILLAGER, Role.VILLAGER);
+        RemotePlayer[] wolves = WithRole(Role.WEREWOLF), villagers = WithRole(Role.VILLAGER);
+        Func<string, RemotePlayer[]> reached = text => all.Where(p => Received<GameChatMessagePacket>(p).Any(m => m.Message == text)).ToArray();
+
+        server.GameChat.SendMessage(wolves[0], "ce soir");
+        Assert.Equal(wolves, reached("ce soir"));
+
+        Vote(wolves, villagers[0], null);
+        server.GameChat.SendMessage(wolves[1], "bonjour");
+        Assert.Equal(all, reached("bonjour"));
+
+        Ok(all);
+        server.GameChat.SendMessage(villagers[0], "adieu");
+        Assert.Equal(new[] { villagers[0] }, reached("adieu"));
+
+        server.DisconnectPlayer(villagers[1]);
+        server.GameChat.SendMessage(wolves[0], "au revoir");
+        Assert.Equal(all.Where(p => p != villagers[0] && p != villagers[1]), reached("au revoir"));
+    }
 }

@@ -31,5 +31,6 @@ public class ServerPacketManager : PacketManager
         packetRegistry.Add(10, typeof(GameSessionDeadResponsePacket));
         packetRegistry.Add(11, typeof(GameSessionEndResponsePacket));
         packetRegistry.Add(12, typeof(GameVoteBallotPacket));
+        packetRegistry.Add(13, typeof(GameChatSendPacket));
     }
 }

@@ -111,6 +111,10 @@ public class RemoteClientScript : MonoBehaviour
                         {
                             serverInstance.GameVote.SubmitBallot(playerInstance, (GameVoteBallotPacket)packet);
                         }
+                        if (packet is GameChatSendPacket)
+                        {
+                            serverInstance.GameChat.SendMessage(playerInstance, ((GameChatSendPacket)packet).Message);
+                        }
                     }
                     manager.UpdateSender(messages);
                 }

@@ -10,6 +10,7 @@ public class Server
     public string Password { get; private set; }
     public GameSessionSystem GameSession { get; private set; }
     public GameVoteSystem GameVote { get; private set; }
+    public GameChatSystem GameChat { get; private set; }
 
     public Server(Guid guid, string password)
     {
@@ -19,6 +20,7 @@ public class Server
         GameSession = new GameSessionSystem(this);
         GameSession.StartWaitingState();
         GameVote = new GameVoteSystem(this);
+        GameChat = new GameObject("GameChat").AddComponent<GameChatSystem>();
     }
 
     public RemotePlayer GetPlayer(string pseudo)

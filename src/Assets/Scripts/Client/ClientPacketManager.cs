@@ -45,5 +45,6 @@ public class ClientPacketManager : PacketManager
         packetRegistry.Add(ProtocoleServeur.GAMEVOTE_LIST_VOTERS, typeof(GameVoteVotersListPacket));
         packetRegistry.Add(ProtocoleServeur.GAMEVOTE_LIST_OPTION, typeof(GameVoteOptionListPacket));
         packetRegistry.Add(ProtocoleServeur.GAMEVOTE_LIST_SUBMIT, typeof(GameVoteSubmitListPacket));
+        packetRegistry.Add(ProtocoleServeur.GAMECHAT_MESSAGE, typeof(GameChatMessagePacket));
     }
 }

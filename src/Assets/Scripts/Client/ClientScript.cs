@@ -305,6 +305,11 @@ public class ClientScript : MonoBehaviour
                                 GameSessionPlayerDisconnectedPacket packet = (GameSessionPlayerDisconnectedPacket)message;
                                 ServerInfos.Messages.Add(packet.PlayerName + " a quitté la partie, c'était " + LGDeck.Names[packet.PlayerRole] + ".");
                             }
+                            else if (message is GameChatMessagePacket)
+                            {
+                                GameChatMessagePacket packet = (GameChatMessagePacket)message;
+                                ServerInfos.Messages.Add(packet.Time + " " + packet.Sender + ": " + packet.Message);
+                            }
                             else if (message is GameVoteVotersListPacket)
                             {
                                 GameVoteVotersListPacket packet = (GameVoteVotersListPacket)message;

@@ -23,6 +23,8 @@ public class ProtocoleClient
 
     public const byte GAMEVOTE_BALLOT = 12;
 
+    public const byte GAMECHAT_SEND = 13;
+
     public const byte DECONNEXION = 254;
     public const byte PONG = 255;
 };
@@ -53,6 +55,8 @@ public class ProtocoleServeur
     public const byte GAMEVOTE_LIST_SUBMIT = 19;
     public const byte GAMEVOTE_LIST_OPTION = 20;
     public const byte GAMEVOTE_LIST_VOTERS = 21;
+
+    public const byte GAMECHAT_MESSAGE = 22;
 
     public const byte CLOSE = 254;
     public const byte PING = 255;

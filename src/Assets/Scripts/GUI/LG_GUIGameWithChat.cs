@@ -10,6 +10,7 @@ public abstract class GUIGameWithChat : GUIGame, GUIAnimate {
 	private string welcomeGuiMessageFinal;
 	private string welcomeGuiMessage = "";
 	private Vector3 scrollMessagesPosition = Vector3.zero;
+	private string chatMessage = "";
 
 	public GUIGameWithChat(RemoteServerInfos infos, string welcomeGuiMessage) {
 		this.infos = infos;
@@ -46,6 +47,12 @@ public abstract class GUIGameWithChat : GUIGame, GUIAnimate {
 			i += 2;
 		}
 		GUI.EndScrollView();
+
+		chatMessage = GUI.TextField(GUIUtils.AlignOnGrid(21, 39, 13, 2), chatMessage);
+		if (GUI.Button(GUIUtils.AlignOnGrid(34, 39, 5, 2), "Envoyer") && chatMessage != "") {
+			gameInst.SendMessage("LG_Client_SendPacket", new GameChatSendPacket(chatMessage));
+			chatMessage = "";
+		}
 	}
 
 	public IEnumerator StepByStepAnimation() {

@@ -34,12 +34,12 @@ public class GameChatChanel
 
     public void ConnectPlayer(RemotePlayer player)
     {
-
+        players.Add(player);
     }
 
     public void DisconnectPlayer(RemotePlayer player)
     {
-
+        players.Remove(player);
     }
 
     public void SendMessage(RemotePlayer sender, string message)
@@ -53,7 +53,7 @@ public class GameChatChanel
 
         foreach(RemotePlayer p in players)
         {
-
+            p.SendPacket(new GameChatMessagePacket(item.Sender, item.Message, item.Time));
         }
     }
 }
@@ -61,6 +61,7 @@ public class GameChatChanel
 public class GameChatSystem : MonoBehaviour
 {
     private Dictionary<GameChatChanels, GameChatChanel> chanels = new Dictionary<GameChatChanels, GameChatChanel>();
+    private Dictionary<RemotePlayer, GameChatChanels> playersChanel = new Dictionary<RemotePlayer, GameChatChanels>();
 
     public GameChatSystem()
     {
@@ -69,8 +70,25 @@ public class GameChatSystem : MonoBehaviour
         chanels.Add(GameChatChanels.VILLAGEOIS, new GameChatChanel());
     }
 
+    public void ConnectPlayer(RemotePlayer player, GameChatChanels chanel)
+    {
+        DisconnectPlayer(player);
+        chanels[chanel].ConnectPlayer(player);
+        playersChanel[player] = chanel;
+    }
+
+    public void DisconnectPlayer(RemotePlayer player)
+    {
+        if (playersChanel.ContainsKey(player))
+        {
+            chanels[playersChanel[player]].DisconnectPlayer(player);
+            playersChanel.Remove(player);
+        }
+    }
+
     public void SendMessage(RemotePlayer from, string message)
     {
-
+        if (playersChanel.ContainsKey(from))
+            chanels[playersChanel[from]].SendMessage(from, message);
     }
 }

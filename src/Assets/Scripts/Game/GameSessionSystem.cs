@@ -241,6 +241,8 @@ public class GameSessionSystem
                         names.Add(p5.Infos.Pseudo);
                 }
                 serverInstance.GameVote.StartVoting(lg, names, false);
+                foreach (RemotePlayer werewolf in lg)
+                    serverInstance.GameChat.ConnectPlayer(werewolf, GameChatChanels.LOUPGAROUS);
                 break;
             case GamePhase.WITCH_PHASE:
                 this.timerTriggerTime = 60;
@@ -446,6 +448,8 @@ public class GameSessionSystem
                 break;
             case GamePhase.WEREWOLF_PHASE:
                 string killed = serverInstance.GameVote.StopVoting();
+                foreach (RemotePlayer werewolf in FindPlayersWithRole(Role.WEREWOLF))
+                    serverInstance.GameChat.ConnectPlayer(werewolf, GameChatChanels.VILLAGEOIS);
                 if (killed != "")
                 {
                     RemotePlayer p = serverInstance.GetPlayer(killed);
@@ -485,6 +489,7 @@ public class GameSessionSystem
                     survivors.Remove(player);
                     player.SendPacket(new GameSessionRolePacket(Role.NONE));
                     spectators.Add(player);
+                    serverInstance.GameChat.ConnectPlayer(player, GameChatChanels.SPECTATORS);
                 }
                deadPlayers.Clear();
                 break;
@@ -505,6 +510,7 @@ public class GameSessionSystem
                     survivors.Remove(player);
                     player.SendPacket(new GameSessionRolePacket(Role.NONE));
                     spectators.Add(player);
+                    serverInstance.GameChat.ConnectPlayer(player, GameChatChanels.SPECTATORS);
                 }
                 deadPlayers.Clear();
                 break;
@@ -523,6 +529,7 @@ public class GameSessionSystem
         if (!playing)
 		{
 			survivorsWaiting.Add(player);
+			serverInstance.GameChat.ConnectPlayer(player, GameChatChanels.VILLAGEOIS);
 			if (!ready && survivorsWaiting.Count >= MIN_PLAYERS)
 			{
 				ready = true;
@@ -532,6 +539,7 @@ public class GameSessionSystem
 		else
 		{
             spectators.Add(player);
+            serverInstance.GameChat.ConnectPlayer(player, GameChatChanels.SPECTATORS);
 		}
 
 		player.SendPacket(new GameSessionJoinPacket(playing, timer, this.timerTriggerTime, phase));
@@ -540,6 +548,7 @@ public class GameSessionSystem
 
     public void RemovePlayerFromGame(RemotePlayer player)
     {
+        serverInstance.GameChat.DisconnectPlayer(player);
         if (!playing)
         {
             survivorsWaiting.Remove(player);
