@@ -7,13 +7,8 @@ public class ChatTests
     public void Chat_MessageTypedInTheWaitingRoomReachesTheOthers()
     {
         Player.NewScene();
-        string port = Player.NewPort();
-        Player host = new Player(), guest = new Player();
-        host.Host(port);
-        host.Login("Alice");
-        guest.Join(port);
-        guest.Login("Bernard");
-        host.WaitFor("2 / 6 (min)");
+        Player[] players = Player.WaitingRoom(2);
+        Player host = players[0], guest = players[1];
         guest.Click("Envoyer");
         guest.Type(1, "Bonjour");
         guest.Click("Envoyer");

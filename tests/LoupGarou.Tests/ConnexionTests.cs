@@ -32,12 +32,8 @@ public class ConnexionTests
     [Fact]
     public void Join_BothListedHostMarkedPingsAndJouer()
     {
-        string port = Player.NewPort();
-        Player host = new Player(), guest = new Player();
-        host.Host(port);
-        host.Login("Alice");
-        guest.Join(port);
-        guest.Login("Bernard");
+        Player[] players = Player.WaitingRoom(2);
+        Player host = players[0], guest = players[1];
         guest.WaitFor("* Alice");
         guest.WaitFor("Bernard");
         host.WaitFor("Jouer");

@@ -44,13 +44,8 @@ public class GameTests
     [Fact]
     public void ChooseDeck_AddsRemovesAndChecksTheDeck()
     {
-        string port = Player.NewPort();
-        Player host = new Player(), guest = new Player();
-        host.Host(port);
-        host.Login("Alice");
-        guest.Join(port);
-        guest.Login("Bernard");
-        host.WaitFor("2 / 6 (min)");
+        Player[] players = Player.WaitingRoom(2);
+        Player host = players[0], guest = players[1];
         host.Click("Jouer");
         host.ClickBefore("CUPIDON");
         host.WaitFor("1 / 2");
@@ -222,13 +217,8 @@ public class GameTests
     [Fact]
     public void EscapeMenu_ReprendreGoesBack_DeconnexionLeaves()
     {
-        string port = Player.NewPort();
-        Player host = new Player(), guest = new Player();
-        host.Host(port);
-        host.Login("Alice");
-        guest.Join(port);
-        guest.Login("Bernard");
-        host.WaitFor("2 / 6 (min)");
+        Player[] players = Player.WaitingRoom(2);
+        Player host = players[0], guest = players[1];
         Escape();
         host.Click("Reprendre le jeu");
         host.WaitFor("Liste des joueurs");
@@ -240,13 +230,8 @@ public class GameTests
     [Fact]
     public void ServerClosed_OthersAreToldAndGoBack_PortFreeAgain()
     {
-        string port = Player.NewPort();
-        Player host = new Player(), guest = new Player();
-        host.Host(port);
-        host.Login("Alice");
-        guest.Join(port);
-        guest.Login("Bernard");
-        guest.WaitFor("2 / 6 (min)");
+        Player[] players = Player.WaitingRoom(2);
+        Player host = players[0], guest = players[1];
         Escape();
         guest.Click("Reprendre le jeu");
         host.Click("Déconnexion");
@@ -276,13 +261,8 @@ public class GameTests
     [Fact]
     public void LostConnection_ServerDropsSilentPlayer_ClientSeesLostServer()
     {
-        string port = Player.NewPort();
-        Player host = new Player(), guest = new Player();
-        host.Host(port);
-        host.Login("Alice");
-        guest.Join(port);
-        guest.Login("Bernard");
-        host.WaitFor("2 / 6 (min)");
+        Player[] players = Player.WaitingRoom(2);
+        Player host = players[0], guest = players[1];
         guest.Game.SetActive(false);
         host.WaitFor("1 / 6 (min)", 20);
 

@@ -118,12 +118,11 @@ public class Player
         Click("Rejoindre");
     }
 
-    // The host and a guest a card logged in, the host's deck chosen (cards as the deck screen names them),
-    // each player's card seen on the start screen.
-    public static Player[] StartGame(params string[] deck)
+    // The host and the guests logged in, in the waiting room.
+    public static Player[] WaitingRoom(int count)
     {
         string port = NewPort();
-        Player[] players = deck.Select(card => new Player()).ToArray();
+        Player[] players = Enumerable.Range(0, count).Select(i => new Player()).ToArray();
         for (int i = 0; i < players.Length; i++)
         {
             if (i == 0) players[i].Host(port);
@@ -131,7 +130,15 @@ public class Player
             players[i].Login(pseudos[i]);
             players[i].WaitFor(pseudos[i]);
         }
-        players[0].WaitFor(players.Length + " / 6 (min)");
+        players[0].WaitFor(count + " / 6 (min)");
+        return players;
+    }
+
+    // A player a card in the waiting room, the host's deck chosen (cards as the deck screen names them),
+    // each player's card seen on the start screen.
+    public static Player[] StartGame(params string[] deck)
+    {
+        Player[] players = WaitingRoom(deck.Length);
         players[0].Click("Jouer");
         foreach (string card in deck) players[0].ClickBefore(card);
         players[0].Click("Valider");
