@@ -108,14 +108,12 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
     }
 
     public class Texture2D : Texture
     {
         private Color[] pixels;
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { pixels = new Color[width * height]; }
         public void SetPixels(Color[] colors) { pixels = colors; }
         public void Apply() { }
     }
