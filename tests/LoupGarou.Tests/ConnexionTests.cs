@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -46,6 +47,21 @@ public class ConnexionTests
     }
 
     [Fact]
+    public void Host_LoggingInAfterTheOthers_GetsJouer()
+    {
+        string port = Player.NewPort();
+        Player host = new Player(), guest = new Player(), other = new Player();
+        host.Host(port);
+        guest.Join(port);
+        guest.Login("Bernard");
+        other.Join(port);
+        other.Login("Chloe");
+        other.WaitFor("2 / 6 (min)");
+        host.Login("Alice");
+        host.WaitFor("Jouer");
+    }
+
+    [Fact]
     public void Join_AnotherVersionIsRefused()
     {
         string port = Player.NewPort();
@@ -57,7 +73,14 @@ public class ConnexionTests
         guest.Join(port);
         Application.version = "1.0";
         guest.WaitFor("La version du serveur n'est pas compatible: serveur 1.0");
-        Assert.True(guest.Shows("Telecharger"));
+        string opener = Path.Combine(Path.GetTempPath(), "xdg-open");
+        File.WriteAllText(opener, "#!/bin/sh\necho \"$1\" > \"$0.url\"\n");
+        File.SetUnixFileMode(opener, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+        File.Delete(opener + ".url");
+        Environment.SetEnvironmentVariable("PATH", Path.GetTempPath() + ":" + Environment.GetEnvironmentVariable("PATH"));
+        guest.Click("Telecharger");
+        Assert.True(Player.Until(() => File.Exists(opener + ".url")));
+        Assert.StartsWith("https://", File.ReadAllText(opener + ".url"));
         guest.Click("Retour");
         guest.WaitFor("Adresse du serveur:");
     }
@@ -96,6 +119,11 @@ public class ConnexionTests
             Assert.Null(player.Game.GetComponent<ClientScript>());
             player.Click("Retour");
             player.WaitFor("Mot de passe du serveur:");
+
+            player.Type(1, "localhost");
+            player.Click("Heberger");
+            player.WaitFor("invalid IP address");
+            Assert.Null(player.Game.GetComponent<ClientScript>());
         }
         finally
         {

@@ -69,6 +69,21 @@ public class GameTests
     }
 
     [Fact]
+    public void ChooseDeck_FewerCardsThanPlayers_ShowsTheError()
+    {
+        Player host = Player.WaitingRoom(3)[0];
+        host.Click("Jouer");
+        host.ClickBefore("VILLAGER");
+        host.ClickBefore("WEREWOLF");
+        host.Click("Valider");
+        host.WaitFor("Vous devez avoir une carte par joueur !");
+        host.Click("Retour");
+        host.ClickBefore("VILLAGER");
+        host.Click("Valider");
+        host.WaitFor("Je suis prêt");
+    }
+
+    [Fact]
     public void StartAndCards_EachPlayerSeesTheirOwnCard()
     {
         Player[] players = Player.StartGame("VILLAGER", "WEREWOLF", "VILLAGER");

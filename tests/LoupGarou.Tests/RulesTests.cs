@@ -128,6 +128,36 @@ public class RulesTests
     }
 
     [Fact]
+    public void Deaths_LoversKilledByOthers_KeepTheirOwnCause()
+    {
+        Seat(5);
+        Start(Role.CUPIDON, Role.WITCH, Role.WEREWOLF, Role.VILLAGER, Role.VILLAGER);
+        RemotePlayer wolf = WithRole(Role.WEREWOLF)[0];
+        RemotePlayer[] lovers = WithRole(Role.VILLAGER);
+        Respond(p => new GameSessionCupidonResponsePacket(lovers[0].Infos.Pseudo, lovers[1].Infos.Pseudo), WithRole(Role.CUPIDON));
+        Vote(new[] { wolf }, lovers[0], null);
+        Respond(p => new GameSessionWitchResponsePacket(lovers[1].Infos.Pseudo, ""), WithRole(Role.WITCH));
+        Assert.Equal(DeathReason.LG_KILL, LastDeaths()[lovers[0].Infos.Pseudo].Reason);
+        Assert.Equal(DeathReason.WITCH_KILL, LastDeaths()[lovers[1].Infos.Pseudo].Reason);
+    }
+
+    [Fact]
+    public void Start_DeckShorterThanPlayers_NotStarted_HostToldWhenAloneAfterAGame()
+    {
+        RemotePlayer[] all = Seat(2);
+        all[0].Infos.Hote = true;
+        server.GameSession.StartPlayingState(new[] { Role.WEREWOLF });
+        Assert.Empty(Phases());
+
+        server.GameSession.StartPlayingState(new[] { Role.WEREWOLF, Role.VILLAGER });
+        server.DisconnectPlayer(all[1]);
+        Respond(p => new GameSessionStartResponsePacket());
+        Assert.Equal(GamePhase.END_PHASE, Phases().Last());
+        Respond(p => new GameSessionEndResponsePacket());
+        Assert.False(Received<GameSessionReadyChangePacket>(all[0]).Last().Ready);
+    }
+
+    [Fact]
     public void Victory_CoupleWins_LoversNotKeptForTheNextGame()
     {
         RemotePlayer[] all = Seat(3);

@@ -33,10 +33,9 @@ public class ServeurScript : MonoBehaviour
 
     public void LG_Serveur_StartServeur(GameParameters.HebergementParam infos)
     {
-        tcpListener = new TcpListener(IPAddress.Parse(infos.adresse), infos.port);
-
         try
         {
+            tcpListener = new TcpListener(IPAddress.Parse(infos.adresse), infos.port);
             tcpListener.Start();
             started = true;
         }

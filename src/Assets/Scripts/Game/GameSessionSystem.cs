@@ -42,7 +42,7 @@ public class GameSessionSystem
 
 	public void StartPlayingState(Role[] deck)
 	{
-		if (!playing)
+		if (!playing && deck.Length >= survivorsWaiting.Count)
 		{
 			playing = true;
 			witchPotionRevive = true;
@@ -274,7 +274,7 @@ public class GameSessionSystem
                     {
                         foreach (RemotePlayer p in couple)
                         {
-                            if (p != coupleShooted)
+                            if (p != coupleShooted && !deadPlayers.ContainsKey(p))
                                 deadPlayers[p] = DeathReason.INCOUPLE_KILL;
                         }
                         couple = null;
@@ -535,6 +535,8 @@ public class GameSessionSystem
 				ready = true;
                 serverInstance.SendPacketToHote(new GameSessionReadyChangePacket(true));
             }
+            else if (player.Infos.Hote)
+                player.SendPacket(new GameSessionReadyChangePacket(ready));
         }
 		else
 		{

@@ -108,7 +108,10 @@ public class GUIGameChooseDeck : GUIGame {
         // Validation
         GUI.Box(GUIUtils.AlignOnGrid(23, 35, 16, 4), "");
         if (GUI.Button(GUIUtils.AlignOnGrid(24, 36, 14, 2), "Valider")) {
-            if (deck.ContainsKey(Role.VILLAGER) && deck.ContainsKey(Role.WEREWOLF)) {
+            if (GetNbrCard() < serverInfos.Players.Count) {
+                gameInst.SendMessage("LG_GUI_SetGUI", new GUIGameErreur(
+                        "Vous devez avoir une carte par joueur !", this));
+            } else if (deck.ContainsKey(Role.VILLAGER) && deck.ContainsKey(Role.WEREWOLF)) {
                 gameInst.SendMessage("LG_Client_SendPacket", new GameSessionStartPacket(GetFinalDeck()));
             } else {
                 gameInst.SendMessage("LG_GUI_SetGUI", new GUIGameErreur(

@@ -18,7 +18,7 @@ public class GUIGameErreurVersion : GUIGameErreur {
             Uri uri;
             if (Uri.TryCreate(telechargement, UriKind.Absolute, out uri)
                     && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)) {
-                System.Diagnostics.Process.Start(telechargement);
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(telechargement) { UseShellExecute = true });
             }
         }
         return false;
