@@ -15,22 +15,22 @@ public class ServerPacketManager : PacketManager
 
     public override void RegisterInPackets(Dictionary<byte, Type> packetRegistry)
     {
-        packetRegistry.Add(0, typeof(VersionCheckPacket));
-        packetRegistry.Add(1, typeof(IdentityResponsePacket));
-        packetRegistry.Add(2, typeof(LoginResponsePacket));
-        packetRegistry.Add(255, typeof(PongPacket));
-        packetRegistry.Add(254, typeof(DeconnexionPacket));
-        packetRegistry.Add(3, typeof(PlayerInfosRequest));
+        packetRegistry.Add(ProtocoleClient.VERSION_CHECK, typeof(VersionCheckPacket));
+        packetRegistry.Add(ProtocoleClient.IDENTITY_RESPONSE, typeof(IdentityResponsePacket));
+        packetRegistry.Add(ProtocoleClient.LOGIN_RESPONSE, typeof(LoginResponsePacket));
+        packetRegistry.Add(ProtocoleClient.PONG, typeof(PongPacket));
+        packetRegistry.Add(ProtocoleClient.DECONNEXION, typeof(DeconnexionPacket));
+        packetRegistry.Add(ProtocoleClient.PLAYERS_INFOS_REQUEST, typeof(PlayerInfosRequest));
 
-        packetRegistry.Add(4, typeof(GameSessionStartPacket));
-        packetRegistry.Add(5, typeof(GameSessionStartResponsePacket));
-        packetRegistry.Add(6, typeof(GameSessionThiefResponsePacket));
-        packetRegistry.Add(7, typeof(GameSessionCupidonResponsePacket));
-        packetRegistry.Add(8, typeof(GameSessionFortunetellerResponsePacket));
-        packetRegistry.Add(9, typeof(GameSessionWitchResponsePacket));
-        packetRegistry.Add(10, typeof(GameSessionDeadResponsePacket));
-        packetRegistry.Add(11, typeof(GameSessionEndResponsePacket));
-        packetRegistry.Add(12, typeof(GameVoteBallotPacket));
-        packetRegistry.Add(13, typeof(GameChatSendPacket));
+        packetRegistry.Add(ProtocoleClient.GAMESESSION_START, typeof(GameSessionStartPacket));
+        packetRegistry.Add(ProtocoleClient.GAMESESSION_RESPONSE_START, typeof(GameSessionStartResponsePacket));
+        packetRegistry.Add(ProtocoleClient.GAMESESSION_RESPONSE_THIEF, typeof(GameSessionThiefResponsePacket));
+        packetRegistry.Add(ProtocoleClient.GAMESESSION_RESPONSE_CUPIDON, typeof(GameSessionCupidonResponsePacket));
+        packetRegistry.Add(ProtocoleClient.GAMESESSION_RESPONSE_FORTUNETELLER, typeof(GameSessionFortunetellerResponsePacket));
+        packetRegistry.Add(ProtocoleClient.GAMESESSION_RESPONSE_WITCH, typeof(GameSessionWitchResponsePacket));
+        packetRegistry.Add(ProtocoleClient.GAMESESSION_RESPONSE_DEAD, typeof(GameSessionDeadResponsePacket));
+        packetRegistry.Add(ProtocoleClient.GAMESESSION_RESPONSE_END, typeof(GameSessionEndResponsePacket));
+        packetRegistry.Add(ProtocoleClient.GAMEVOTE_BALLOT, typeof(GameVoteBallotPacket));
+        packetRegistry.Add(ProtocoleClient.GAMECHAT_SEND, typeof(GameChatSendPacket));
     }
 }

@@ -16,7 +16,7 @@ public class GameChatMessagePacket : Packet
 
     public byte GetPacketID()
     {
-        return 22;
+        return ProtocoleServeur.GAMECHAT_MESSAGE;
     }
 
     public void ReadFromStream(BinaryReader reader)

@@ -15,7 +15,7 @@ public class GameSessionLovePacket : Packet
 
     public byte GetPacketID()
     {
-        return 12;
+        return ProtocoleServeur.GAMESESSION_LOVE;
     }
 
     public void ReadFromStream(BinaryReader reader)

@@ -15,7 +15,7 @@ public class GameSessionPhasePacket : Packet
 
     public byte GetPacketID()
     {
-        return 9;
+        return ProtocoleServeur.GAMESESSION_PHASE;
     }
 
     public void ReadFromStream(BinaryReader reader)

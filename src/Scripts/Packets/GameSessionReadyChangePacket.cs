@@ -12,7 +12,7 @@ public class GameSessionReadyChangePacket : Packet
 
     public byte GetPacketID()
     {
-        return 6;
+        return ProtocoleServeur.GAMESESSION_READY_CHANGE;
     }
 
     public void WriteOnStream(BinaryWriter writer)

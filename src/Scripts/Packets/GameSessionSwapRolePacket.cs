@@ -15,7 +15,7 @@ public class GameSessionSwapRolePacket : Packet
 
     public byte GetPacketID()
     {
-        return 11;
+        return ProtocoleServeur.GAMESESSION_SWAPROLE;
     }
 
     public void ReadFromStream(BinaryReader reader)

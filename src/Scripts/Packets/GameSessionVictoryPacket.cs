@@ -12,7 +12,7 @@ public class GameSessionVictoryPacket : Packet {
 
     public byte GetPacketID()
     {
-        return 17;
+        return ProtocoleServeur.GAMESESSION_VICTORY;
     }
 
     public void ReadFromStream(BinaryReader reader)

@@ -4,7 +4,7 @@ public class IdentityRequestPacket : Packet
 {
     public byte GetPacketID()
     {
-        return 1;
+        return ProtocoleServeur.IDENTITY_REQUEST;
     }
 
     public void ReadFromStream(BinaryReader reader) { }

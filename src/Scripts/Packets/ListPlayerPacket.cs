@@ -13,7 +13,7 @@ public class ListPlayerPacket : Packet
 
     public byte GetPacketID()
     {
-        return 4;
+        return ProtocoleServeur.LIST_PLAYER;
     }
 
     public void ReadFromStream(BinaryReader reader)

@@ -6,7 +6,7 @@ public class PingPacket : Packet
 
     public byte GetPacketID()
     {
-        return (byte)255;
+        return ProtocoleServeur.PING;
     }
 
     public void ReadFromStream(BinaryReader reader)
