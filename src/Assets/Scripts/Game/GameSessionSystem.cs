@@ -211,34 +211,34 @@ public class GameSessionSystem
 
                 expectedResponseType = typeof(GameSessionThiefResponsePacket);
 
-                RemotePlayer p1 = FindPlayersWithRole(Role.THIEF)[0];
-                expectedResponses.Add(p1);
+                RemotePlayer thief = FindPlayersWithRole(Role.THIEF)[0];
+                expectedResponses.Add(thief);
                 break;
             case GamePhase.CUPIDON_PHASE:
                     this.timerTriggerTime = 60;
 
                 expectedResponseType = typeof(GameSessionCupidonResponsePacket);
 
-                RemotePlayer p2 = FindPlayersWithRole(Role.CUPIDON)[0];
-                expectedResponses.Add(p2);
+                RemotePlayer cupidon = FindPlayersWithRole(Role.CUPIDON)[0];
+                expectedResponses.Add(cupidon);
                 break;
             case GamePhase.FORTUNETELLER_PHASE:
                 this.timerTriggerTime = 60;
 
                 expectedResponseType = typeof(GameSessionFortunetellerResponsePacket);
 
-                RemotePlayer p3 = FindPlayersWithRole(Role.FORTUNETELLER)[0];
-                expectedResponses.Add(p3);
+                RemotePlayer fortuneteller = FindPlayersWithRole(Role.FORTUNETELLER)[0];
+                expectedResponses.Add(fortuneteller);
                 break;
             case GamePhase.WEREWOLF_PHASE:
                 this.timerTriggerTime = 60;
 
                 List<RemotePlayer> lg = FindPlayersWithRole(Role.WEREWOLF);
                 List<string> names = new List<string>();
-                foreach (RemotePlayer p5 in survivors.Keys)
+                foreach (RemotePlayer p in survivors.Keys)
                 {
-                    if (!lg.Contains(p5))
-                        names.Add(p5.Infos.Pseudo);
+                    if (!lg.Contains(p))
+                        names.Add(p.Infos.Pseudo);
                 }
                 serverInstance.GameVote.StartVoting(lg, names, false);
                 foreach (RemotePlayer werewolf in lg)
@@ -249,17 +249,17 @@ public class GameSessionSystem
 
                 expectedResponseType = typeof(GameSessionWitchResponsePacket);
 
-                RemotePlayer p6 = FindPlayersWithRole(Role.WITCH)[0];
-                expectedResponses.Add(p6);
+                RemotePlayer witch = FindPlayersWithRole(Role.WITCH)[0];
+                expectedResponses.Add(witch);
 
                 Dictionary<string, DeadInfos> ds = new Dictionary<string, DeadInfos>();
-                foreach (RemotePlayer p7 in deadPlayers.Keys)
+                foreach (RemotePlayer p in deadPlayers.Keys)
                 {
-                    ds[p7.Infos.Pseudo] = new DeadInfos(Role.NONE, DeathReason.NONE);
+                    ds[p.Infos.Pseudo] = new DeadInfos(Role.NONE, DeathReason.NONE);
                 }
-                p6.SendPacket(new GameSessionDeadSurvivorsPacket(ds));
+                witch.SendPacket(new GameSessionDeadSurvivorsPacket(ds));
 
-                p6.SendPacket(new GameSessionWitchPotionsPacket(witchPotionRevive, witchPotionKill));
+                witch.SendPacket(new GameSessionWitchPotionsPacket(witchPotionRevive, witchPotionKill));
                 break;
             case GamePhase.DEAD_PHASE:
                 if (couple != null)
@@ -305,13 +305,13 @@ public class GameSessionSystem
                 this.timerTriggerTime = 180;
 
                 List<RemotePlayer> players = new List<RemotePlayer>();
-                List<string> names3 = new List<string>();
-                foreach (RemotePlayer p9 in survivors.Keys)
+                List<string> playerNames = new List<string>();
+                foreach (RemotePlayer p in survivors.Keys)
                 {
-                    names3.Add(p9.Infos.Pseudo);
-                    players.Add(p9);
+                    playerNames.Add(p.Infos.Pseudo);
+                    players.Add(p);
                 }
-                serverInstance.GameVote.StartVoting(players, names3, false);
+                serverInstance.GameVote.StartVoting(players, playerNames, false);
                 break;
             case GamePhase.VILLAGERDEAD_PHASE:
                 if (couple != null)
@@ -567,9 +567,9 @@ public class GameSessionSystem
                 Role survivorRole = survivors[player];
                 survivors.Remove(player);
                 deadPlayers.Remove(player);
-                foreach (RemotePlayer p2 in survivors.Keys)
+                foreach (RemotePlayer survivor in survivors.Keys)
                 {
-                    p2.SendPacket(new GameSessionPlayerDisconnectedPacket(player.Infos.Pseudo, survivorRole));
+                    survivor.SendPacket(new GameSessionPlayerDisconnectedPacket(player.Infos.Pseudo, survivorRole));
                 }
                 if (expectedResponses.Contains(player))
                     expectedResponses.Remove(player);
@@ -638,13 +638,13 @@ public class GameSessionSystem
 
     private List<RemotePlayer> FindPlayersWithRole(Role role)
     {
-        List<RemotePlayer> voyants = new List<RemotePlayer>();
+        List<RemotePlayer> players = new List<RemotePlayer>();
         foreach(RemotePlayer player in survivors.Keys)
         {
             if (survivors[player] == role)
-                voyants.Add(player);
+                players.Add(player);
         }
-        return voyants;
+        return players;
     }
 
     private string[] GetSurvivorsNames()
