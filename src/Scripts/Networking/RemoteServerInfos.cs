@@ -12,7 +12,7 @@ public class RemoteServerInfos
     public GamePhase GameSessionPhase { get; set; }
     public string[] GameSessionSurvivorsName { get; set; }
     public Dictionary<string,DeadInfos> GameSessionDeadSurvivors { get; set; }
-    public string GameSesisonVictoryMessage { get; set; }
+    public string GameSessionVictoryMessage { get; set; }
     public bool GameSessionWitchRevivePotion { get; set; }
     public bool GameSessionWitchKillPotion { get; set; }
 

@@ -39,9 +39,9 @@ public class RemoteClientScript : MonoBehaviour
                         }
                         if (packet is IdentityResponsePacket)
                         {
-                            IdentityResponsePacket indentityResponsePacket = (IdentityResponsePacket)packet;
-                            playerInstance.Infos.Identity = indentityResponsePacket.Guid;
-                            if (indentityResponsePacket.Guid == serverInstance.Guid.ToString())
+                            IdentityResponsePacket identityResponsePacket = (IdentityResponsePacket)packet;
+                            playerInstance.Infos.Identity = identityResponsePacket.Guid;
+                            if (identityResponsePacket.Guid == serverInstance.Guid.ToString())
                                 playerInstance.Infos.Hote = true;
                             messages.Enqueue(new LoginRequestPacket(serverInstance.Password != ""));
                         }

@@ -292,7 +292,7 @@ public class ClientScript : MonoBehaviour
                             else if(message is GameSessionVictoryPacket)
                             {
                                 GameSessionVictoryPacket packet = (GameSessionVictoryPacket)message;
-                                ServerInfos.GameSesisonVictoryMessage = packet.Message;
+                                ServerInfos.GameSessionVictoryMessage = packet.Message;
                             }
                             else if(message is GameSessionWitchPotionsPacket)
                             {

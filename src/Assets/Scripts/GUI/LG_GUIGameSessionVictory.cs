@@ -16,7 +16,7 @@ public class GUIGameSessionVictory : GUIGame {
 			3,
 			36,
 			3),
-			infos.GameSesisonVictoryMessage??""
+			infos.GameSessionVictoryMessage??""
 		);
 
 		if (!responseSended) {
