@@ -56,8 +56,7 @@ public abstract class GUIGameWithChat : GUIGame, GUIAnimate {
 	}
 
 	public IEnumerator StepByStepAnimation() {
-		String finalText = this.welcomeGuiMessageFinal;
-		foreach (Char chaine in finalText) {
+		foreach (Char chaine in this.welcomeGuiMessageFinal) {
 			this.welcomeGuiMessage += chaine;
 
 			yield return new WaitForSeconds(0.05f);
