@@ -86,6 +86,21 @@ public class ConnexionTests
     }
 
     [Fact]
+    public void Join_AnotherVersion_ClientClosesTheConnexion()
+    {
+        string port = Player.NewPort();
+        TcpListener server = new TcpListener(IPAddress.Loopback, int.Parse(port));
+        server.Start();
+        Player guest = new Player();
+        guest.Join(port);
+        TcpClient remote = server.AcceptTcpClient();
+        server.Stop();
+        new ServerPacketManager(remote.GetStream()).SendPacket(new ConflictingVersionPacket("2.0", ""));
+        guest.WaitFor("La version du serveur n'est pas compatible");
+        Assert.True(Player.Closed(remote));
+    }
+
+    [Fact]
     public void BadPort_ShowsTheErrorAndRetourGoesBack()
     {
         Player player = new Player();

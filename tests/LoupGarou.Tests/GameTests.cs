@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -243,14 +245,35 @@ public class GameTests
     }
 
     [Fact]
+    public void EscapeMenu_DeconnexionWhileConnecting_GoesBack()
+    {
+        string port = Player.NewPort();
+        TcpListener full = new TcpListener(IPAddress.Loopback, int.Parse(port));
+        full.Start(0);
+        using (TcpClient waiting = new TcpClient())
+        {
+            waiting.Connect(IPAddress.Loopback, int.Parse(port));
+            Player player = new Player();
+            player.Join(port);
+            Escape();
+            player.Click("Déconnexion");
+            player.WaitFor("Adresse du serveur:");
+        }
+        full.Stop();
+    }
+
+    [Fact]
     public void ServerClosed_OthersAreToldAndGoBack_PortFreeAgain()
     {
         Player[] players = Player.WaitingRoom(2);
         Player host = players[0], guest = players[1];
+        TcpClient other = new TcpClient();
+        other.Connect(IPAddress.Loopback, int.Parse(host.Port));
         Escape();
         guest.Click("Reprendre le jeu");
         host.Click("Déconnexion");
         guest.WaitFor("Le serveur à mis fin a la connexion.");
+        Assert.True(Player.Closed(other));
         guest.Click("Retour");
         guest.WaitFor("Adresse du serveur:");
         host.Click("Heberger");
@@ -278,8 +301,11 @@ public class GameTests
     {
         Player[] players = Player.WaitingRoom(2);
         Player host = players[0], guest = players[1];
+        TcpClient silent = new TcpClient();
+        silent.Connect(IPAddress.Loopback, int.Parse(host.Port));
         guest.Game.SetActive(false);
         host.WaitFor("1 / 6 (min)", 20);
+        Assert.True(Player.Closed(silent));
 
         foreach (GameObject remoteClient in GameObject.FindGameObjectsWithTag("RemoteClient")) remoteClient.SetActive(false);
         host.WaitFor("Connexion avec le serveur perdu.", 15);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -55,6 +56,13 @@ public class Player
     }
 
     public static void Wait(double seconds) { Until(() => false, seconds); }
+
+    // Whether the other end closes this connection (what it sent before is read and dropped).
+    public static bool Closed(TcpClient connexion)
+    {
+        byte[] buffer = new byte[1024];
+        return Until(() => connexion.Client.Poll(0, SelectMode.SelectRead) && connexion.Client.Receive(buffer) == 0, 10);
+    }
 
     private GameObject Shown { get { return Menu.activeSelf || Game == null ? Menu : Game; } }
 

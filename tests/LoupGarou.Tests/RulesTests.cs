@@ -158,6 +158,17 @@ public class RulesTests
     }
 
     [Fact]
+    public void Start_AnswerOfAPlayerWhoLeft_NoLongerCounts()
+    {
+        RemotePlayer[] all = Seat(3);
+        server.GameSession.StartPlayingState(new[] { Role.WEREWOLF, Role.VILLAGER, Role.VILLAGER });
+        Respond(p => new GameSessionStartResponsePacket(), new[] { all[0] });
+        server.DisconnectPlayer(all[0]);
+        Respond(p => new GameSessionStartResponsePacket(), new[] { all[1] });
+        Assert.Equal(new[] { GamePhase.START_PHASE }, Phases());
+    }
+
+    [Fact]
     public void Victory_CoupleWins_LoversNotKeptForTheNextGame()
     {
         RemotePlayer[] all = Seat(3);
@@ -189,6 +200,25 @@ public class RulesTests
         Ok(alive);
         Assert.Equal(GamePhase.END_PHASE, Phases().Last());
         Assert.Equal("Les villageois ont gagnés.", Received<GameSessionVictoryPacket>(villagers[0]).Last().Message);
+    }
+
+    [Fact]
+    public void Victory_AllDeadTheSameNight_NoCoupleWins()
+    {
+        RemotePlayer[] all = Seat(4);
+        Start(Role.WITCH, Role.WEREWOLF, Role.VILLAGER, Role.VILLAGER);
+        RemotePlayer witch = WithRole(Role.WITCH)[0], wolf = WithRole(Role.WEREWOLF)[0];
+        RemotePlayer[] villagers = WithRole(Role.VILLAGER);
+        Vote(new[] { wolf }, villagers[0], null);
+        Respond(p => new GameSessionWitchResponsePacket("", ""), new[] { witch });
+        Ok(all);
+        RemotePlayer[] alive = { witch, wolf, villagers[1] };
+        Vote(alive, villagers[1], wolf);
+        Ok(alive);
+        Vote(new[] { wolf }, witch, null);
+        Respond(p => new GameSessionWitchResponsePacket(wolf.Infos.Pseudo, ""), new[] { witch });
+        Ok(witch, wolf);
+        Assert.NotEqual("Le couple a gagné.", Received<GameSessionVictoryPacket>(witch).Last().Message);
     }
 
     [Fact]
@@ -225,6 +255,12 @@ public class RulesTests
         server.GameVote.SubmitBallot(all[1], new GameVoteBallotPacket("Joueur1"));
         Assert.True(server.GameVote.IsDone());
         Assert.Equal("Joueur1", server.GameVote.StopVoting());
+
+        server.GameVote.StartVoting(all.Take(2).ToList(), all.Select(p => p.Infos.Pseudo).ToList(), false);
+        server.GameVote.SubmitBallot(all[0], new GameVoteBallotPacket("Joueur1"));
+        server.GameVote.SubmitBallot(all[1], new GameVoteBallotPacket("Joueur1"));
+        server.GameVote.UpdateOptions(new[] { "Joueur0" });
+        Assert.False(server.GameVote.IsDone());
     }
 
     [Fact]

@@ -127,6 +127,7 @@ public class RemoteClientScript : MonoBehaviour
             {
                 Debug.Log("Connexion perdu: " + (playerInstance.Infos.Pseudo != "" ? playerInstance.Infos.Pseudo : "Unknow player"));
                 serverInstance.DisconnectPlayer(playerInstance);
+                connexion.Close();
                 Destroy(gameObject);
             }
         }
@@ -153,6 +154,7 @@ public class RemoteClientScript : MonoBehaviour
     public void LG_CloseServeur()
     {
         manager.SendPacket(new ServerClosePacket());
+        connexion.Close();
         Destroy(gameObject);
     }
 }

@@ -64,6 +64,7 @@ public class ClientScript : MonoBehaviour
                                 gameObject.SendMessage("LG_Game_RaiseError");
 
                                 manager.SendPacket(new DeconnexionPacket());
+                                connexion.Close();
 
                                 Destroy(this);
                             }
@@ -102,6 +103,7 @@ public class ClientScript : MonoBehaviour
                                     gameObject.SendMessage("LG_GUI_SetGUI", new GUIGameErreur(response.Info));
                                     gameObject.SendMessage("LG_Game_RaiseError");
                                     manager.SendPacket(new DeconnexionPacket());
+                                    connexion.Close();
 
                                     Destroy(this);
                                 }
@@ -134,6 +136,7 @@ public class ClientScript : MonoBehaviour
                                     gameObject.SendMessage("LG_GUI_SetGUI", new GUIGameErreur("Une partie est actuelement en cours."));
                                     gameObject.SendMessage("LG_Game_RaiseError");
                                     manager.SendPacket(new DeconnexionPacket());
+                                    connexion.Close();
 
                                     Destroy(this);
                                 }
@@ -329,6 +332,7 @@ public class ClientScript : MonoBehaviour
                     gameObject.SendMessage("LG_GUI_SetGUI", new GUIGameErreur("Connexion avec le serveur perdu."));
                     gameObject.SendMessage("LG_Stop_Timer");
                     gameObject.SendMessage("LG_Game_RaiseError");
+                    connexion.Close();
                     Destroy(this);
                 }
 
@@ -366,7 +370,8 @@ public class ClientScript : MonoBehaviour
 
     public void LG_Client_Stop()
     {
-        manager.SendPacket(new DeconnexionPacket());
+        if (manager != null)
+            manager.SendPacket(new DeconnexionPacket());
         Destroy(this);
     }
 

@@ -20,6 +20,7 @@ public class GameSessionSystem
     private Type expectedResponseType;
     private List<RemotePlayer> expectedResponses;
     private List<GameSessionResponsePacket> responses;
+    private List<RemotePlayer> respondents;
     private List<RemotePlayer> couple;
 
     private GamePhase phase;
@@ -52,6 +53,7 @@ public class GameSessionSystem
 			deadPlayers = new Dictionary<RemotePlayer, DeathReason>();
             expectedResponses = new List<RemotePlayer>();
             responses = new List<GameSessionResponsePacket>();
+            respondents = new List<RemotePlayer>();
             couple = null;
             deck = MelangerCartes(deck);
 			AttribuerRoles(deck);
@@ -189,6 +191,7 @@ public class GameSessionSystem
     {
         expectedResponses.Clear();
         responses.Clear();
+        respondents.Clear();
 
         serverInstance.SendPacketToAll(new GameSessionSurvivorsName(GetSurvivorsNames()));
 
@@ -364,7 +367,7 @@ public class GameSessionSystem
                     if (survivors[p] != Role.WEREWOLF)
                         villageEmpty = false;
                 }
-                bool packEmpty = true;
+                bool packEmpty = survivors.Count > 0;
                 foreach (RemotePlayer p in survivors.Keys)
                 {
                     if (couple == null || !couple.Contains(p))
@@ -573,6 +576,11 @@ public class GameSessionSystem
                 }
                 if (expectedResponses.Contains(player))
                     expectedResponses.Remove(player);
+                if (respondents.Contains(player))
+                {
+                    responses.RemoveAt(respondents.IndexOf(player));
+                    respondents.Remove(player);
+                }
 
                 if (couple != null && couple.Contains(player))
                     couple = null;
@@ -594,6 +602,7 @@ public class GameSessionSystem
             if (packet.GetType() == expectedResponseType)
             {
                 responses.Add(packet);
+                respondents.Add(player);
             }
         }
     }

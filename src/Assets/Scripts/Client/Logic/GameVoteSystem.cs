@@ -131,6 +131,13 @@ public class GameVoteSystem
     {
         this.options.Clear();
         this.options.AddRange(options);
+        foreach (RemotePlayer voter in new List<RemotePlayer>(submits.Keys))
+        {
+            if (!this.options.Contains(submits[voter]))
+            {
+                submits.Remove(voter);
+            }
+        }
         SendSubmitList();
     }
 
